@@ -8,7 +8,7 @@ public class Ads0
 	public const string ADMOB_BANNER_ID = "";
 	public const string ADMOB_INTERSTITIAL_ID = "";
 	
-	private const int InterstitialFrenquency = 4; // interstitial show every Nth new game
+	public const int InterstitialFrenquency = 4; // interstitial show every Nth new game
 	
 	static int counter;
 	

@@ -349,7 +349,7 @@ public class PlayGame : MonoBehaviour
 		{
 			EventManager.TriggerEvent ("REQUEST_TAP_TUTOR", new TutorTapEventParams(true));
 
-		} else if (playerScript.state == PlayerScript.State.READY)
+		} else if (playerScript.state == PlayerScript.State.IDLE)
 		{
 			Screw.Heyzap.SetBannerVisibility(false);
 			playerScript.TurnDirect(PlayerScript.Direct.STRAIGHT);
@@ -506,6 +506,7 @@ public class PlayGame : MonoBehaviour
 		{
 			CheckTurnDirect();
 			UpdateLand();
+			buildings.DoUpdate(Time.deltaTime);
 			if (playerScript.state == PlayerScript.State.DEAD || playerScript.state == PlayerScript.State.FALL || playerScript.state == PlayerScript.State.OVER)
 			{
 				GameOver();
@@ -869,6 +870,14 @@ public class PlayGame : MonoBehaviour
 		int end = arrLandRow.Count - 6 - 1;
 		SetPointFlag(lastShowIdx);
 		enemiesGeneratorCtrl.AddEnemies(arrLandRow, lastShowIdx, end);
+		for (int r = lastShowIdx; r < end; r++)
+		{
+			foreach (SquareFlag sq in arrLandRow[r])
+			{
+				if (sq.type == SquareFlag.SquareType.COIN) MakeCoin(sq.Center);
+				if (sq.hasArrow || sq.hasHole || sq.hasSpring || sq.hasMask) CreateFlag(sq.Center, sq.PointTarget, sq.PointType);
+			}
+		}
 		lastShowIdx = end;
 		waitPointFlag = false;
 		if (!doneAwake)

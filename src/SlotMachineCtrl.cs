@@ -221,10 +221,7 @@ public class SlotMachineCtrl : MonoBehaviour
 
 		giftBox.SetActive(false);
 
-		Settings.IsCharacterUnlocked(prefCharacter.GetComponent<Character>().ID);
-		// The result of the unlock check above is not used; this flag is always false here, so the
-		// code always takes the new-hero branches below.
-		bool isSpinedHeroUnlocked = false;
+		bool isSpinedHeroUnlocked = Settings.IsCharacterUnlocked(prefCharacter.GetComponent<Character>().ID);
 		if (isSpinedHeroUnlocked == true)
 			GameSound.PlaySoundEffect(AudioCtrl.Instance.oldHero);
 		else

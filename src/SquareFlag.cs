@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class SquareFlag{
 
-	public enum SquareType { ENEMY, LINE, COIN }
+	public enum SquareType { NONE, ENEMY, LINE, COIN }
 	/// <summary>
 	/// Powers of two, so several borders combine in borderFlag.
 	/// </summary>

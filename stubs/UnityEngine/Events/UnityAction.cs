@@ -1,0 +1,6 @@
+// Engine stand-in for UnityAction and UnityAction<T0>: the callbacks a UnityEvent calls.
+namespace UnityEngine.Events
+{
+	public delegate void UnityAction();
+	public delegate void UnityAction<T0>(T0 arg0);
+}

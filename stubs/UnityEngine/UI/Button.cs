@@ -1,0 +1,23 @@
+// Engine stand-in for Button: a click on an active, enabled button invokes onClick.
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+	public class Button : MonoBehaviour, IPointerClickHandler
+	{
+		public class ButtonClickedEvent : UnityEvent
+		{
+		}
+
+		[SerializeField] ButtonClickedEvent m_OnClick = new ButtonClickedEvent();
+
+		public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
+
+		public void OnPointerClick(PointerEventData eventData)
+		{
+			if (enabled && gameObject.activeInHierarchy)
+				m_OnClick.Invoke();
+		}
+	}
+}
