@@ -128,8 +128,8 @@ public class PlayerScriptTests
 		driver.Execute("tap");
 		for (int frame = 0; frame < 120; frame++)
 		{
-			if (!rows.Contains(Mathf.FloorToInt(p.lastCell.z)))
-				rows.Add(Mathf.FloorToInt(p.lastCell.z));
+			if (!rows.Contains((int)System.Math.Floor(p.lastCell.z)))
+				rows.Add((int)System.Math.Floor(p.lastCell.z));
 			top = Mathf.Max(top, p.transform.position.y);
 			EngineHost.Frame(1 / 60f);
 		}

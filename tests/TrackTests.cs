@@ -77,7 +77,7 @@ public class TrackTests
 		PlayGame game = Fresh.Game(out driver).playGame;
 		HashSet<string> blocks = new HashSet<string>();
 		foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
-			blocks.Add(Mathf.FloorToInt(enemy.transform.position.z) + "," + Mathf.FloorToInt(enemy.transform.position.x - Global.wallLeft));
+			blocks.Add((int)System.Math.Floor(enemy.transform.position.z) + "," + (int)System.Math.Floor(enemy.transform.position.x - Global.wallLeft));
 
 		int shown = Rows - 7;
 		HashSet<string> free = new HashSet<string>();

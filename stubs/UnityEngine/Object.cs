@@ -53,6 +53,21 @@ namespace UnityEngine
 
 		public static void DestroyObject(Object obj) => Destroy(obj);
 
+		/// <summary>Every component of type T on an active scene object.</summary>
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			var found = new System.Collections.Generic.List<T>();
+			foreach (GameObject go in EngineHost.SceneObjects())
+			{
+				foreach (Component c in go.components)
+				{
+					if (go.activeInHierarchy && c is T t)
+						found.Add(t);
+				}
+			}
+			return found.ToArray();
+		}
+
 		/// <summary>Only a root object survives scene loads.</summary>
 		public static void DontDestroyOnLoad(Object target)
 		{
