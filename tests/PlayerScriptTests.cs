@@ -63,19 +63,17 @@ public class PlayerScriptTests
 		PlayerScript p = Fresh.Game(out driver);
 		List<int> before = new List<int>(), after = new List<int>();
 		Vector3 cell = p.lastCell;
-		int frames = -1, stepScore = 0;
+		int stepStart = -1, stepScore = 0;
 
 		Play(driver, p, 13, () =>
 		{
-			if (frames >= 0)
-				frames++;
 			if (p.lastCell == cell)
 				return;
-			if (frames >= 0)
-				(stepScore < 10 ? before : after).Add(frames);
-			cell = p.lastCell;
+			if (stepStart >= 0)
+				(stepScore < 10 ? before : after).Add(Time.frameCount - stepStart);
 			stepScore = p.score;
-			frames = 0;
+			stepStart = cell == Vector3.one ? -1 : Time.frameCount;
+			cell = p.lastCell;
 		});
 
 		Assert.True(after.Count > 2);

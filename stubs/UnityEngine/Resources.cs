@@ -105,6 +105,8 @@ namespace UnityEngine
 		{
 			if (type == typeof(GameObject))
 				return value.ValueKind == JsonValueKind.Null ? null : Prefab(value);
+			if (type == typeof(Material))
+				return new Material(Shader.Find(value.GetString()));
 			if (type.IsArray)
 			{
 				Array array = Array.CreateInstance(type.GetElementType(), value.GetArrayLength());
