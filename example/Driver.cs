@@ -194,7 +194,37 @@ public class Driver
 				clickable.Append(" " + go.name + (Hidden(go) ? "(hidden)" : ""));
 		}
 		text.AppendLine("  clickable:" + clickable);
+		GameObject player = GameObject.FindGameObjectWithTag("Player");
+		if (player != null)
+			Track(text, player.transform.position);
 		return text.ToString();
+	}
+
+	/// <summary>The board ahead of the cube, farthest row first: C the cube, # a block, o a coin, . free.</summary>
+	static void Track(StringBuilder text, Vector3 cube)
+	{
+		Dictionary<Vector2, char> cells = new Dictionary<Vector2, char>();
+		foreach (GameObject go in GameObject.FindGameObjectsWithTag("Enemy"))
+			cells[Cell(go.transform.position)] = '#';
+		foreach (GameObject go in GameObject.FindGameObjectsWithTag("Coin"))
+			cells[Cell(go.transform.position)] = 'o';
+		Vector2 at = Cell(cube);
+		cells[at] = 'C';
+		for (int z = (int)at.y + 6; z >= (int)at.y - 1; z--)
+		{
+			text.Append("  track ");
+			for (int x = 0; x < 4; x++)
+			{
+				char c;
+				text.Append(cells.TryGetValue(new Vector2(x, z), out c) ? c : '.');
+			}
+			text.AppendLine();
+		}
+	}
+
+	static Vector2 Cell(Vector3 position)
+	{
+		return new Vector2(Mathf.Floor(position.x - Global.wallLeft), Mathf.Floor(position.z));
 	}
 
 	static bool Hidden(GameObject go)

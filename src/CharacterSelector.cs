@@ -70,6 +70,7 @@ public class CharacterSelector : MonoBehaviour
         for(int n = 0; n < allCharacters.Length; n ++)
         {
         	GameObject go = (GameObject)Instantiate(allCharacters[n].gameObject, Vector3.zero, Quaternion.Euler(rotation));
+			go.name = allCharacters[n].name;
 			go.transform.parent = this.containers;
 			go.transform.localPosition = new Vector3(nextH, 0, 0);
 			go.transform.localRotation = Quaternion.Euler(rotation);

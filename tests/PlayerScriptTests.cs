@@ -133,7 +133,7 @@ public class PlayerScriptTests
 		}
 
 		Assert.True(flag.GetComponent<PointFlag>().IsCollided());
-		Assert.Contains(rows, r => rows.Contains(r + 3) && !rows.Contains(r + 1));
+		Assert.Contains(3, rows.Skip(1).Select((r, i) => r - rows[i]));
 		Assert.True(top > 2);
 	}
 }
