@@ -38,7 +38,9 @@ public class VerticesGenerator {
 							cell.mesh = rows [i] [j + 1].mesh = rows [i - 1] [j + 1].mesh;
 						} else if (j + 2 < rows[i].Count && rows[i][j+2].isSolid && rows[i-1][j+2].isSolid) {//neu truong hop o tren-2phai da so mau
 							cell.mesh = rows [i][j+1].mesh = rows [i][j+2].mesh = rows [i-1][j+2].mesh;
-						} 
+						} else {
+							cell.mesh = ++meshCounter;
+						}
 					} else { // Cac truong hop con lai
 						cell.mesh = ++meshCounter;
 					}

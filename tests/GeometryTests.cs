@@ -146,19 +146,29 @@ public class GeometryTests
 	[Fact]
 	public void VerticesGeneratorOutlinesEachConnectedPiece()
 	{
-		List<List<VerticesGenerator.Cell>> rows = new List<List<VerticesGenerator.Cell>>();
-		for (int r = 0; r < Grid.Length; r++)
-		{
-			rows.Add(new List<VerticesGenerator.Cell>());
-			for (int c = 0; c < 4; c++)
-				rows[r].Add(new VerticesGenerator.Cell(Grid[r][c] == 'X') { pos = new Vector3(c, 0, r) });
-		}
-
-		List<List<Vector3>> outlines = VerticesGenerator.Get(rows);
+		List<List<Vector3>> outlines = VerticesGenerator.Get(Cells(Grid));
 
 		Assert.Equal(2, outlines.Count);
 		AssertOutline(outlines[0], 0, 2, 0, 2, 1, 1, 1, 1, 2, 0, 2, 0, 0);
 		AssertOutline(outlines[1], 0, 4, 0, 4, 2, 3, 2, 3, 0);
+	}
+
+	[Fact]
+	public void VerticesGeneratorKeepsPiecesThatStartWithARunApart()
+	{
+		Assert.Equal(2, VerticesGenerator.Get(Cells(new string[] { "....", ".XX.", "....", ".XX." })).Count);
+	}
+
+	static List<List<VerticesGenerator.Cell>> Cells(string[] grid)
+	{
+		List<List<VerticesGenerator.Cell>> rows = new List<List<VerticesGenerator.Cell>>();
+		for (int r = 0; r < grid.Length; r++)
+		{
+			rows.Add(new List<VerticesGenerator.Cell>());
+			for (int c = 0; c < 4; c++)
+				rows[r].Add(new VerticesGenerator.Cell(grid[r][c] == 'X') { pos = new Vector3(c, 0, r) });
+		}
+		return rows;
 	}
 
 	static void AssertOutline(List<Vector3> outline, float y, params float[] xz)

@@ -72,11 +72,12 @@ public abstract class Job : IDisposable
 		Vector3 cell = p.lastCell;
 		for (int frame = 0; frame < 3600 && p.score < score && p.state == PlayerScript.State.GOING; frame++)
 		{
-			if (p.lastCell != cell && OffPath(p))
+			bool turn = p.lastCell != cell && OffPath(p);
+			cell = p.lastCell;
+			if (turn)
 				Run("tap");
 			else
 				driver.Wait(1 / 60f);
-			cell = p.lastCell;
 		}
 		return p;
 	}
