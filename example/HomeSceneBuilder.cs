@@ -70,8 +70,13 @@ public static class HomeSceneBuilder
 		AudioCtrl ctrl = audio.AddComponent<AudioCtrl>();
 		foreach (FieldInfo field in typeof(AudioCtrl).GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
-			if (field.FieldType == typeof(AudioSource))
-				field.SetValue(ctrl, SceneKit.Node(field.Name, audio.transform, typeof(AudioSource)).GetComponent<AudioSource>());
+			if (field.FieldType != typeof(AudioSource))
+				continue;
+			// Each sound is a blank one-second placeholder clip; the music loops.
+			AudioSource source = SceneKit.Node(field.Name, audio.transform, typeof(AudioSource)).GetComponent<AudioSource>();
+			source.clip = AudioClip.Create(field.Name, 44100, 1, 44100, false);
+			source.loop = field.Name == "backgroundMusic";
+			field.SetValue(ctrl, source);
 		}
 		return audio;
 	}

@@ -22,12 +22,13 @@ public abstract class Job : IDisposable
 		Restart(commands);
 	}
 
-	/// <summary>The program started again on the same data folder: the boot and the kept FPS label run as in a new
-	/// process (their flags are statics that outlive EngineHost.Reset).</summary>
+	/// <summary>The program started again on the same data folder, as a new process: the boot and the kept FPS label
+	/// run again and unsaved coins are gone (statics that outlive EngineHost.Reset).</summary>
 	protected void Restart(params string[] commands)
 	{
 		typeof(Bootstrap).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		typeof(KeepAlive).GetField("_initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		typeof(Settings).GetField("pendingCoin", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0);
 		driver = Driver.Start(log);
 		Run(commands);
 	}
@@ -63,14 +64,14 @@ public abstract class Job : IDisposable
 		get { return GameObject.FindGameObjectWithTag("Player").GetComponent<PlayerScript>(); }
 	}
 
-	/// <summary>Taps as a player on the path does (when the next cell ahead is off the path) until the score is
-	/// reached; the cube then rolls on untapped.</summary>
-	protected PlayerScript Follow(int score)
+	/// <summary>Taps as a player on the path does (when the next cell ahead is off the path) until the score and
+	/// the coins are reached; the cube then rolls on untapped.</summary>
+	protected PlayerScript Follow(int score, int coins = 0)
 	{
 		PlayerScript p = Player;
 		Run("tap");
 		Vector3 cell = p.lastCell;
-		for (int frame = 0; frame < 3600 && p.score < score && p.state == PlayerScript.State.GOING; frame++)
+		for (int frame = 0; frame < 3600 && (p.score < score || p.coin < coins) && p.state == PlayerScript.State.GOING; frame++)
 		{
 			bool turn = p.lastCell != cell && OffPath(p);
 			cell = p.lastCell;

@@ -27,7 +27,7 @@ public class JobTests : Job
 	}
 
 	[Fact]
-	public void Job02_PlayFadesIntoARunWithScore0AndTheSavedCoins()
+	public void Job02_PlayStartsARunWithScore0AndTheSavedCoins()
 	{
 		Play(120);
 
@@ -56,13 +56,13 @@ public class JobTests : Job
 	public void Job04_ARunEndsWithTheGameOverPanelTheBestScoreAndTheCoinsSaved()
 	{
 		Play(100);
-		PlayerScript p = Follow(2);
+		PlayerScript p = Follow(2, 1);
 		Run("wait 6");
 
 		Assert.Contains(p.state, new[] { PlayerScript.State.DEAD, PlayerScript.State.FALL });
-		Assert.Equal("BEST 2", Shown("bestScoreText"));
-		Assert.Equal(2, Settings.GetHightScore());
-		Assert.Contains("GameCenter: score 2 posted", Log);
+		Assert.Equal("BEST " + p.score, Shown("bestScoreText"));
+		Assert.Equal(p.score, Settings.GetHightScore());
+		Assert.Contains("GameCenter: score " + p.score + " posted", Log);
 		Assert.True(Clickable("playAgainBtn") && Clickable("watchToEarnBtn") && !Clickable("freeGiftBtn"));
 		Assert.Equal((999 - 100 - p.coin).ToString(), Shown("coinToGoText"));
 		for (int run = 0; run < 3; run++)
