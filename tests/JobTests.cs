@@ -240,6 +240,19 @@ public class JobTests : Job
 	}
 
 	[Fact]
+	public void Job13_AnOwnedHeroStillCosts999AndDancesTheOldHeroDance()
+	{
+		EndRun(999);
+		foreach (Character c in HippoSource.Instance.characters)
+			Settings.GiveCharacter(c);
+		int coins = Settings.GetCoin();
+		Run("click winHippoBtn", "wait 1", "click slotMachineBtn", "wait 25");
+
+		Assert.Equal(coins - 999, Settings.GetCoin());
+		Assert.NotNull(MenuCtrl.instance.menuSlotMachineCtrl.slotMachineCtrl.spinedCharacterContainer.GetComponentInChildren<OldHeroDanceCtrl>());
+	}
+
+	[Fact]
 	public void Job14_TheCoinShopAsksTheStoreAndCreditsNothingUnpaid()
 	{
 		EndRun();
