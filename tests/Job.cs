@@ -73,7 +73,7 @@ public abstract class Job : IDisposable
 		Vector3 cell = p.lastCell;
 		for (int frame = 0; frame < 3600 && (p.score < score || p.coin < coins) && p.state == PlayerScript.State.GOING; frame++)
 		{
-			bool turn = p.lastCell != cell && OffPath(p);
+			bool turn = p.lastCell != cell && PlayerScriptTests.MustTap(p);
 			cell = p.lastCell;
 			if (turn)
 				Run("tap");
@@ -81,16 +81,6 @@ public abstract class Job : IDisposable
 				driver.Wait(1 / 60f);
 		}
 		return p;
-	}
-
-	static bool OffPath(PlayerScript p)
-	{
-		int r = (int)p.lastCell.z, c = (int)(p.lastCell.x - Global.wallLeft);
-		if (p.direct == PlayerScript.Direct.STRAIGHT)
-			r++;
-		else
-			c += p.direct == PlayerScript.Direct.LEFT ? -1 : 1;
-		return c < 0 || c > 3 || p.playGame.GetSquareType(r, c) == SquareFlag.SquareType.NONE;
 	}
 
 	/// <summary>The text `show` prints for a label, null when it is not shown or hidden.</summary>

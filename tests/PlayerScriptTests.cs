@@ -9,7 +9,7 @@ using Xunit;
 public class PlayerScriptTests
 {
 	/// <summary>The tap a player makes when the cube has rolled into a cell the path leaves in another direction.</summary>
-	static bool MustTap(PlayerScript p)
+	internal static bool MustTap(PlayerScript p)
 	{
 		int r = (int)p.lastCell.z, c = (int)(p.lastCell.x - Global.wallLeft);
 		if (p.direct == PlayerScript.Direct.STRAIGHT)
