@@ -49,7 +49,7 @@ public static class GameSceneMenus
 		Transform t = battle.transform;
 		battle.scoreText = Lbl("scoreText", t, "0", 0, 700);
 		battle.bestScoreText = Lbl("bestScoreText", t, "", 0, 600);
-		battle.coinMenu = Place(SceneKit.UI("coinMenu", t, 200, 80), 0, 850);
+		battle.coinMenu = SceneKit.Place(SceneKit.UI("coinMenu", t, 200, 80), 0, 850);
 		Img("coinIcon", battle.coinMenu.transform, -60, 0, 60, 60);
 		battle.coinTextContainer = SceneKit.UI("coinTextContainer", battle.coinMenu.transform, 190, 80);
 		battle.coinText = Lbl("coinText", battle.coinTextContainer.transform, "", 0, 0);
@@ -63,25 +63,25 @@ public static class GameSceneMenus
 		GameObject go = SceneKit.UI("menuGameOver", parent, 1080, 1920, typeof(MenuGameOverCtrl), typeof(MenuGameOverLocalizeCtrl));
 		MenuGameOverCtrl over = go.GetComponent<MenuGameOverCtrl>();
 		over.menuBattleCtrl = menu.menuBattleCtrl;
-		over.panel1 = Place(SceneKit.UI("panel1", go.transform, 1080, 200), 0, 600);
+		over.panel1 = SceneKit.Place(SceneKit.UI("panel1", go.transform, 1080, 200), 0, 600);
 		Btn("playAgainBtn", over.panel1.transform, menu.OnTouchPlayAgain, -200, 0);
 		Btn("homeBtn", over.panel1.transform, menu.OnTouchHomeBtn, 200, 0);
 
-		over.panel2 = Place(SceneKit.UI("panel2", go.transform, 1080, 200), 0, 400);
+		over.panel2 = SceneKit.Place(SceneKit.UI("panel2", go.transform, 1080, 200), 0, 400);
 		Btn("rankBtn", over.panel2.transform, over.OnTouchRankBtn, -300, 0);
 		Btn("twBtn", over.panel2.transform, over.OnTouchTwBtn, 0, 0);
 		Btn("likeBtn", over.panel2.transform, over.OnTouchLikeBtn, 300, 0);
 		// LaguageMenu copies its "_tmp" row once for each language, one row below the other.
-		GameObject languages = Place(SceneKit.UI("languageMenu", over.panel2.transform, 300, 60, typeof(LaguageMenu)), 0, -150);
-		Place(SceneKit.UI("_tmp", languages.transform, 300, 60, typeof(Text), typeof(Button)), 0, 0);
+		GameObject languages = SceneKit.Place(SceneKit.UI("languageMenu", over.panel2.transform, 300, 60, typeof(LaguageMenu)), 0, -150);
+		SceneKit.Place(SceneKit.UI("_tmp", languages.transform, 300, 60, typeof(Text), typeof(Button)), 0, 0);
 
-		over.panel3 = Place(SceneKit.UI("panel3", go.transform, 1080, 200), 0, -300);
+		over.panel3 = SceneKit.Place(SceneKit.UI("panel3", go.transform, 1080, 200), 0, -300);
 		over.freeGiftBtn = Btn("freeGiftBtn", over.panel3.transform, menu.ShowGift, 0, 0);
 		over.watchToEarnBtn = Btn("watchToEarnBtn", over.panel3.transform, menu.ShowAdsIncentivized, 0, 0);
-		over.bonusCoinPanel = Place(SceneKit.UI("bonusCoinPanel", over.panel3.transform, 400, 100, typeof(Image)), 0, 0);
+		over.bonusCoinPanel = SceneKit.Place(SceneKit.UI("bonusCoinPanel", over.panel3.transform, 400, 100, typeof(Image)), 0, 0);
 		over.bonusCoinText = Lbl("bonusCoinText", over.bonusCoinPanel.transform, "", 0, 0);
 
-		over.panel4 = Place(SceneKit.UI("panel4", go.transform, 1080, 200), 0, -500);
+		over.panel4 = SceneKit.Place(SceneKit.UI("panel4", go.transform, 1080, 200), 0, -500);
 		over.winHippoBtn = Btn("winHippoBtn", over.panel4.transform, menu.ShowSlotMachine, 0, 0);
 		over.coinToGoBtn = Btn("coinToGoBtn", over.panel4.transform, menu.ShowCoinShop, 0, 0, 700, 120);
 		over.coinToGoText = Lbl("coinToGoText", over.coinToGoBtn.transform, "", 0, 0);
@@ -100,7 +100,7 @@ public static class GameSceneMenus
 		Btn("slotMachineBtn", t, slot.OnTouchSlotMachine, 0, 100, 700, 900);
 		slot.playBtn = Btn("playBtn", t, menu.OnTouchPlayAtMenuCharacter, 0, -700);
 		slot.backBtn = Btn("backBtn", t, menu.HideSlotMachine, -400, 850);
-		slot.costMenu = Place(SceneKit.UI("costMenu", t, 300, 100, typeof(Image)), 0, -700);
+		slot.costMenu = SceneKit.Place(SceneKit.UI("costMenu", t, 300, 100, typeof(Image)), 0, -700);
 		Lbl("costText", slot.costMenu.transform, HippoSource.UnlockCost.ToString(), 0, 0);
 		slot.heroNameText = Lbl("heroNameText", t, "", 0, -450);
 		slot.heroCategoryText = Lbl("heroCategoryText", t, "", 0, -530);
@@ -117,7 +117,6 @@ public static class GameSceneMenus
 		shop.pack3Btn = Btn("pack3Btn", t, shop.OnTouchPack3, 0, 0, 300, 400);
 		shop.backBtn = Btn("backBtn", t, menu.HideCoinShop, -400, 850);
 		shop.bonusRemoveAdsPanel = Img("bonusRemoveAdsPanel", t, 0, -400, 800, 100);
-		Lbl("bonusRemoveAdsText", shop.bonusRemoveAdsPanel.transform, "NO MORE ADS WITH ANY PACK", 0, 0, 800);
 		return shop;
 	}
 
@@ -149,24 +148,18 @@ public static class GameSceneMenus
 		PointerEventsController pointer = go.GetComponent<PointerEventsController>();
 		pointer.onClick = new UnityEvent();
 		pointer.onClick.AddListener(onClick);
-		return Place(go, x, y);
+		return SceneKit.Place(go, x, y);
 	}
 
 	static Text Lbl(string name, Transform parent, string text, float x, float y, float width = 300)
 	{
 		Text label = SceneKit.Label(name, parent, text, width);
-		Place(label.gameObject, x, y);
+		SceneKit.Place(label.gameObject, x, y);
 		return label;
 	}
 
 	static GameObject Img(string name, Transform parent, float x, float y, float width = 100, float height = 100)
 	{
-		return Place(SceneKit.UI(name, parent, width, height, typeof(Image)), x, y);
-	}
-
-	static GameObject Place(GameObject go, float x, float y)
-	{
-		go.GetComponent<RectTransform>().anchoredPosition = new Vector2(x, y);
-		return go;
+		return SceneKit.Place(SceneKit.UI(name, parent, width, height, typeof(Image)), x, y);
 	}
 }

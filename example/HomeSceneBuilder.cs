@@ -30,25 +30,25 @@ public static class HomeSceneBuilder
 
 		GameObject canvas = SceneKit.UI("Canvas", home.transform, 1080, 1920, typeof(Canvas));
 		ctrl.canvas = canvas.GetComponent<Canvas>();
-		ctrl.RLb = Place(SceneKit.Label("RLb", canvas.transform, "TITLE-L").gameObject, -250, 500);
-		ctrl.OLb = Place(SceneKit.Label("OLb", canvas.transform, "TITLE-O", 100).gameObject, -50, 500);
-		ctrl.LLingLb = Place(SceneKit.Label("LLingLb", canvas.transform, "TITLE-R").gameObject, 200, 500);
-		ctrl.copyrightLb = Place(SceneKit.Label("copyrightLb", canvas.transform, "(c) copyright").gameObject, 10, -880);
-		ctrl.playBtn = Place(SceneKit.Button("playBtn", canvas.transform, ctrl.OnTouchPlayBtn, 300, 300), 0, -100);
+		ctrl.RLb = SceneKit.Place(SceneKit.Label("RLb", canvas.transform, "TITLE-L").gameObject, -250, 500);
+		ctrl.OLb = SceneKit.Place(SceneKit.Label("OLb", canvas.transform, "TITLE-O", 100).gameObject, -50, 500);
+		ctrl.LLingLb = SceneKit.Place(SceneKit.Label("LLingLb", canvas.transform, "TITLE-R").gameObject, 200, 500);
+		ctrl.copyrightLb = SceneKit.Place(SceneKit.Label("copyrightLb", canvas.transform, "(c) copyright").gameObject, 10, -880);
+		ctrl.playBtn = SceneKit.Place(SceneKit.Button("playBtn", canvas.transform, ctrl.OnTouchPlayBtn, 300, 300), 0, -100);
 		UIScaler pulse = ctrl.playBtn.AddComponent<UIScaler>();
 		pulse.fromScale = 1;
 		pulse.toScale = 1.1f;
 		pulse.duration = 0.5f;
 
-		ctrl.bottomMenu = Place(SceneKit.UI("bottomMenu", canvas.transform, 1080, 200), 0, -700);
+		ctrl.bottomMenu = SceneKit.Place(SceneKit.UI("bottomMenu", canvas.transform, 1080, 200), 0, -700);
 		Transform menu = ctrl.bottomMenu.transform;
-		ctrl.soundOnBtn = Place(SceneKit.Button("soundOnBtn", menu, ctrl.OnTouchSoundBtn), -450, 0);
-		ctrl.soundOffBtn = Place(SceneKit.Button("soundOffBtn", menu, ctrl.OnTouchSoundBtn), -450, 0);
+		ctrl.soundOnBtn = SceneKit.Place(SceneKit.Button("soundOnBtn", menu, ctrl.OnTouchSoundBtn), -450, 0);
+		ctrl.soundOffBtn = SceneKit.Place(SceneKit.Button("soundOffBtn", menu, ctrl.OnTouchSoundBtn), -450, 0);
 		ctrl.soundOnTransform = ctrl.soundOnBtn.GetComponent<RectTransform>();
 		ctrl.soundOffTransform = ctrl.soundOffBtn.GetComponent<RectTransform>();
-		ctrl.rateTransform = Place(SceneKit.Button("rate", menu, ctrl.OnTouchRateBtn), -150, 0).GetComponent<RectTransform>();
-		ctrl.helpTransform = Place(SceneKit.Button("help", menu, ctrl.OnTouchHowPlay), 150, 0).GetComponent<RectTransform>();
-		ctrl.removeAdsTransform = Place(SceneKit.Button("removeAds", menu, ctrl.OnTouchAdsBtn), 450, 0).GetComponent<RectTransform>();
+		ctrl.rateTransform = SceneKit.Place(SceneKit.Button("rate", menu, ctrl.OnTouchRateBtn), -150, 0).GetComponent<RectTransform>();
+		ctrl.helpTransform = SceneKit.Place(SceneKit.Button("help", menu, ctrl.OnTouchHowPlay), 150, 0).GetComponent<RectTransform>();
+		ctrl.removeAdsTransform = SceneKit.Place(SceneKit.Button("removeAds", menu, ctrl.OnTouchAdsBtn), 450, 0).GetComponent<RectTransform>();
 
 		ctrl.prefFader = FaderPrefab();
 		ctrl.prefAudio = AudioPrefab();
@@ -101,11 +101,5 @@ public static class HomeSceneBuilder
 		buildings.material = new Material(Shader.Find("Standard"));
 		building.GetComponent<MeshRenderer>().sharedMaterial = buildings.material;
 		return buildings;
-	}
-
-	static GameObject Place(GameObject go, float x, float y)
-	{
-		go.GetComponent<RectTransform>().anchoredPosition = new Vector2(x, y);
-		return go;
 	}
 }

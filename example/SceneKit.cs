@@ -43,6 +43,13 @@ public static class SceneKit
 		return label;
 	}
 
+	/// <summary>Puts a UI object at the given anchored position.</summary>
+	public static GameObject Place(GameObject go, float x, float y)
+	{
+		go.GetComponent<RectTransform>().anchoredPosition = new Vector2(x, y);
+		return go;
+	}
+
 	/// <summary>A prefab asset: never woken, copied to the scene by Instantiate.</summary>
 	public static GameObject Prefab(string name, params Type[] components)
 	{

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The sound prefab's script: one AudioSource per sound and the background music. The first one
-/// made is kept across scene loads; a later copy removes itself.
+/// The sound prefab's script: one AudioSource per sound and the background music, kept across
+/// scene loads. HomeCtrl and MenuCtrl make it only while there is none.
 /// </summary>
 public class AudioCtrl : MonoBehaviour
 {
@@ -27,11 +27,6 @@ public class AudioCtrl : MonoBehaviour
 
 	void Awake()
 	{
-		if (Instance != null && Instance != this)
-		{
-			Destroy(gameObject);
-			return;
-		}
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
 	}

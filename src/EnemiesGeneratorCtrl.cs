@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Puts a pooled block on every free cell of the rows PlayGame shows, and gives the blocks the cube
-/// has left behind back to the pool.
+/// Puts a pooled block on every cell off the path in the rows PlayGame shows, and gives the
+/// blocks the cube has left behind back to the pool.
 /// </summary>
 public class EnemiesGeneratorCtrl : MonoBehaviour
 {

@@ -73,11 +73,7 @@ public class GameUtil
 
 	public static void ScaleUI(MonoBehaviour mb, GameObject go, Vector3 toScale, float duration, System.Func<float, float> ease = null)
 	{
-		mb.StartCoroutine(Tween(duration, 0, () =>
-		{
-			Vector3 from = go.transform.localScale;
-			return p => go.transform.localScale = Vector3.Lerp(from, toScale, Ease(ease, p));
-		}));
+		Scale(mb, go, toScale, duration, 0, ease);
 	}
 
 	/// <summary>
@@ -131,11 +127,7 @@ public class GameUtil
 
 	public static void ScaleGO(MonoBehaviour mb, GameObject go, float duration, Vector3 toScale, float delay)
 	{
-		mb.StartCoroutine(Tween(duration, delay, () =>
-		{
-			Vector3 from = go.transform.localScale;
-			return p => go.transform.localScale = Vector3.Lerp(from, toScale, p);
-		}));
+		Scale(mb, go, toScale, duration, delay, null);
 	}
 
 	/// <summary>
@@ -198,6 +190,15 @@ public class GameUtil
 			t += Time.deltaTime;
 		}
 		step(1);
+	}
+
+	static void Scale(MonoBehaviour mb, GameObject go, Vector3 toScale, float duration, float delay, System.Func<float, float> ease)
+	{
+		mb.StartCoroutine(Tween(duration, delay, () =>
+		{
+			Vector3 from = go.transform.localScale;
+			return p => go.transform.localScale = Vector3.Lerp(from, toScale, Ease(ease, p));
+		}));
 	}
 
 	static IEnumerator SetActiveAfter(GameObject go, bool active, float delay)

@@ -5,19 +5,7 @@ using UnityEngine;
 /// </summary>
 public class LocalizeSource
 {
-	private static LocalizeSource instance = null;
-
-	public static LocalizeSource Instance
-	{
-		get
-		{
-			if (instance == null)
-			{
-				instance = new LocalizeSource();
-			}
-			return instance;
-		}
-	}
+	public static readonly LocalizeSource Instance = new LocalizeSource();
 
 	private readonly SystemLanguage[] languages = new SystemLanguage[] {
 		SystemLanguage.English,

@@ -3,19 +3,7 @@
 /// </summary>
 public class ShareMessage
 {
-	private static ShareMessage instance = null;
-
-	public static ShareMessage Instance
-	{
-		get
-		{
-			if (instance == null)
-			{
-				instance = new ShareMessage();
-			}
-			return instance;
-		}
-	}
+	public static readonly ShareMessage Instance = new ShareMessage();
 
 	public string GetShareMessage(int score)
 	{

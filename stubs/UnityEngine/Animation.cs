@@ -6,18 +6,12 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
-		readonly List<AnimationState> queued = new List<AnimationState>();
-
-		/// <summary>The default clip, played by Play().</summary>
-		public AnimationClip clip;
 
 		/// <summary>The state of that name, null if there is none.</summary>
 		public AnimationState this[string name]
 		{
 			get
 			{
-				if (!states.ContainsKey(name) && clip != null && clip.name == name)
-					AddClip(clip, name);
 				return states.TryGetValue(name, out AnimationState s) ? s : null;
 			}
 		}
@@ -26,8 +20,6 @@ namespace UnityEngine
 		{
 			states[newName] = new AnimationState(clip, newName);
 		}
-
-		public bool Play() => clip != null && Play(clip.name);
 
 		/// <summary>Plays the named state and stops the others; false when there is no such state.</summary>
 		public bool Play(string animation)
@@ -41,7 +33,6 @@ namespace UnityEngine
 			foreach (AnimationState s in states.Values)
 				if (s != state)
 					Stop(s.name);
-			queued.Clear();
 			state.enabled = true;
 			return true;
 		}
@@ -52,17 +43,7 @@ namespace UnityEngine
 			AnimationState state = this[animation];
 			if (state == null)
 				return null;
-			AnimationState copy = new AnimationState(state.clip, animation + " - Queued Clone") { speed = state.speed, wrapMode = state.wrapMode, enabled = true };
-			queued.Add(copy);
-			return copy;
-		}
-
-		/// <summary>Stops and rewinds every state.</summary>
-		public void Stop()
-		{
-			foreach (AnimationState s in states.Values)
-				Stop(s.name);
-			queued.Clear();
+			return new AnimationState(state.clip, animation + " - Queued Clone") { speed = state.speed, wrapMode = state.wrapMode, enabled = true };
 		}
 
 		public void Stop(string name)
@@ -79,17 +60,6 @@ namespace UnityEngine
 		{
 			AnimationState state = this[name];
 			return state != null && state.enabled;
-		}
-
-		public bool isPlaying
-		{
-			get
-			{
-				foreach (AnimationState s in states.Values)
-					if (s.enabled)
-						return true;
-				return queued.Count > 0;
-			}
 		}
 	}
 }

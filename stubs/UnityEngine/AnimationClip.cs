@@ -5,6 +5,5 @@ namespace UnityEngine
 	{
 		/// <summary>Seconds. Set directly here (stand-in), since no curves define it.</summary>
 		public float length;
-		public WrapMode wrapMode;
 	}
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
 		{
 			this.clip = clip;
 			this.name = name;
-			wrapMode = clip.wrapMode;
 		}
 
 		public AnimationClip clip { get; }

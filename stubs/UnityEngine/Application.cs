@@ -9,9 +9,7 @@ namespace UnityEngine
 	{
 		public static int targetFrameRate { get; set; } = -1;
 
-		/// <summary>The index and name of the scene loaded last.</summary>
-		public static int loadedLevel { get; internal set; } = -1;
-
+		/// <summary>The name of the scene loaded last.</summary>
 		public static string loadedLevelName { get; internal set; } = "";
 
 		/// <summary>The folder named by PERSISTENT_DATA_PATH, else one under the temp folder.</summary>

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
-		public float volume = 1f;
 
 		float startedAt = -1f;
 		float pausedAfter = -1f;

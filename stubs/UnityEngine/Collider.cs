@@ -3,8 +3,6 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
-
 		public bool isTrigger { get; set; }
 
 		/// <summary>The axis-aligned box the shape takes in the world.</summary>

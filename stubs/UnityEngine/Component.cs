@@ -13,7 +13,6 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return gameObject.tag; }
-			set { gameObject.tag = value; }
 		}
 
 		public override string name
@@ -21,8 +20,6 @@ namespace UnityEngine
 			get { return gameObject.name; }
 			set { gameObject.name = value; }
 		}
-
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 

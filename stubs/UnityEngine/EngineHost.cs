@@ -28,8 +28,6 @@ namespace UnityEngine
 		/// <summary>The scene's index is the order of registration.</summary>
 		public static void RegisterScene(string name, Action build) => scenes.Add((name, build));
 
-		public static void ClearScenes() => scenes.Clear();
-
 		public static void LoadScene(string name)
 		{
 			int index = scenes.FindIndex(s => s.name == name);
@@ -159,7 +157,6 @@ namespace UnityEngine
 			Input.Clear();
 			PointerOverUI = false;
 			QuitRequested = false;
-			Application.loadedLevel = -1;
 			Application.loadedLevelName = "";
 			PlayerPrefs.Load();
 			if (int.TryParse(Environment.GetEnvironmentVariable("GAME_SEED"), out int seed))
@@ -266,7 +263,7 @@ namespace UnityEngine
 		/// </summary>
 		static void CheckTriggers()
 		{
-			List<Collider> active = colliders.FindAll(c => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy);
+			List<Collider> active = colliders.FindAll(c => !c.destroyed && c.gameObject.activeInHierarchy);
 			List<Bounds> boxes = active.ConvertAll(c => c.bounds);
 			var now = new HashSet<(Collider, Collider)>();
 			for (int i = 0; i < active.Count; i++)
@@ -360,7 +357,6 @@ namespace UnityEngine
 
 		static void Build(int index)
 		{
-			Application.loadedLevel = index;
 			Application.loadedLevelName = scenes[index].name;
 			try
 			{

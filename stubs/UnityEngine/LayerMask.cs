@@ -1,4 +1,4 @@
-// Engine stand-in for LayerMask: a layer bit mask, and the project's layer names (the engine's built-ins plus the game's).
+// Engine stand-in for LayerMask: the project's layer names (the engine's built-ins plus the game's).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -10,11 +10,6 @@ namespace UnityEngine
 			{ "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 },
 			{ "Building", 8 }, { "Character", 9 },
 		};
-
-		public int value;
-
-		public static implicit operator int(LayerMask mask) => mask.value;
-		public static implicit operator LayerMask(int bits) => new LayerMask { value = bits };
 
 		/// <summary>The layer's index, -1 for a name the project does not define.</summary>
 		public static int NameToLayer(string layerName) => layerName != null && layers.TryGetValue(layerName, out int i) ? i : -1;

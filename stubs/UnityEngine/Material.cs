@@ -34,6 +34,5 @@ namespace UnityEngine
 		// A colour never set reads white, the shaders' default colour.
 		public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : Color.white;
 		public void SetTexture(string name, Texture value) => textures[name] = value;
-		public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 		public const float Rad2Deg = 180f / PI;
 
 		public static float Abs(float f) => System.MathF.Abs(f);
-		public static int Abs(int i) => System.Math.Abs(i);
 		public static float Sin(float f) => System.MathF.Sin(f);
 		public static float Cos(float f) => System.MathF.Cos(f);
 		public static float Floor(float f) => System.MathF.Floor(f);

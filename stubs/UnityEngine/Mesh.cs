@@ -34,7 +34,5 @@ namespace UnityEngine
 			uvs = new Vector2[0];
 			tris = new int[0];
 		}
-
-		internal Mesh Copy() => new Mesh { name = name + " Instance", verts = verts, norms = norms, uvs = uvs, tris = tris };
 	}
 }

@@ -64,8 +64,6 @@ namespace UnityEngine
 
 		public void StopCoroutine(string methodName) => EngineHost.StopCoroutines(this, c => c.methodName == methodName);
 
-		public void StopCoroutine(Coroutine routine) => EngineHost.StopCoroutines(this, c => c == routine);
-
 		public void StopAllCoroutines() => EngineHost.StopCoroutines(this, null);
 	}
 }

@@ -28,8 +28,6 @@ namespace UnityEngine
 
 		static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
 
-		public static implicit operator bool(Object o) => !IsNull(o);
-
 		public static bool operator ==(Object a, Object b)
 		{
 			bool aNull = IsNull(a), bNull = IsNull(b);

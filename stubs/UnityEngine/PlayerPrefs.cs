@@ -15,9 +15,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue = 0) =>
 			Read(key, "int", out string v) ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
 
-		public static float GetFloat(string key, float defaultValue = 0f) =>
-			Read(key, "float", out string v) ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-
 		public static string GetString(string key, string defaultValue = "") =>
 			Read(key, "string", out string v) ? v : defaultValue;
 

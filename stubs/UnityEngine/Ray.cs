@@ -12,8 +12,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 origin { get; set; }
-		public Vector3 direction { get => dir; set => dir = value.normalized; }
-
-		public Vector3 GetPoint(float distance) => origin + dir * distance;
+		public Vector3 direction => dir;
 	}
 }

@@ -5,7 +5,6 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public ShadowCastingMode shadowCastingMode = ShadowCastingMode.On;
 		public bool receiveShadows = true;
 		public bool useLightProbes = true;
@@ -30,7 +29,7 @@ namespace UnityEngine
 			set { shared = own = value; }
 		}
 
-		protected virtual Mesh BoundsMesh
+		Mesh BoundsMesh
 		{
 			get
 			{

@@ -6,7 +6,7 @@ using System.Text;
 
 namespace UnityEngine
 {
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	public class Texture2D : Texture
 	{
@@ -34,12 +34,6 @@ namespace UnityEngine
 			pixels[i + 1] = ToByte(color.g);
 			pixels[i + 2] = ToByte(color.b);
 			pixels[i + 3] = format == TextureFormat.RGB24 ? (byte)255 : ToByte(color.a);
-		}
-
-		public Color GetPixel(int x, int y)
-		{
-			int i = (Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)) * 4;
-			return new Color(pixels[i] / 255f, pixels[i + 1] / 255f, pixels[i + 2] / 255f, pixels[i + 3] / 255f);
 		}
 
 		/// <summary>Uploads to the graphics card in the engine; the pixels here are already final.</summary>

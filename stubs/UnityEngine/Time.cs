@@ -12,9 +12,6 @@ namespace UnityEngine
 
 		public static float timeScale { get; set; } = 1f;
 
-		/// <summary>Scaled seconds since the start.</summary>
-		public static float time => (float)now;
-
 		/// <summary>Unscaled seconds since the start, on the host's frame clock.</summary>
 		public static float realtimeSinceStartup => (float)realNow;
 

@@ -21,7 +21,6 @@ namespace UnityEngine
 
 		public Quaternion localRotation
 		{
-			get { return localRot; }
 			set { localRot = value; }
 		}
 

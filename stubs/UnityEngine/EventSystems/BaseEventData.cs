@@ -1,13 +1,10 @@
-// Engine stand-in for BaseEventData: a UI event and the event system that sends it.
+// Engine stand-in for BaseEventData: a UI event.
 namespace UnityEngine.EventSystems
 {
 	public class BaseEventData
 	{
 		public BaseEventData(EventSystem eventSystem)
 		{
-			this.eventSystem = eventSystem;
 		}
-
-		protected EventSystem eventSystem { get; }
 	}
 }

@@ -11,11 +11,6 @@ namespace UnityEngine.EventSystems
 		public static EventSystem current
 		{
 			get { return enabledSystems.Count > 0 ? enabledSystems[0] : null; }
-			set
-			{
-				if (enabledSystems.Remove(value))
-					enabledSystems.Insert(0, value);
-			}
 		}
 
 		void OnEnable()
@@ -27,8 +22,6 @@ namespace UnityEngine.EventSystems
 		{
 			enabledSystems.Remove(this);
 		}
-
-		public bool IsPointerOverGameObject() => EngineHost.PointerOverUI;
 
 		public bool IsPointerOverGameObject(int pointerId) => EngineHost.PointerOverUI;
 	}

@@ -5,8 +5,6 @@ namespace UnityEngine.Events
 	{
 		public void AddListener(UnityAction call) => Add(call);
 
-		public void RemoveListener(UnityAction call) => Remove(call);
-
 		public void Invoke()
 		{
 			foreach (UnityAction call in Listeners)

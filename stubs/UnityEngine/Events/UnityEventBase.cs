@@ -11,8 +11,6 @@ namespace UnityEngine.Events
 
 		protected void Remove(System.Delegate call) => listeners.RemoveAll(l => l.Equals(call));
 
-		public void RemoveAllListeners() => listeners.Clear();
-
 		/// <summary>The listeners as they are now, so a listener may add or remove others during Invoke.</summary>
 		protected System.Delegate[] Listeners => listeners.ToArray();
 	}

@@ -1,5 +1,5 @@
 // Engine stand-in for ShadowCastingMode: whether a renderer casts shadows.
 namespace UnityEngine.Rendering
 {
-	public enum ShadowCastingMode { Off = 0, On = 1, TwoSided = 2, ShadowsOnly = 3 }
+	public enum ShadowCastingMode { Off = 0, On = 1 }
 }
