@@ -50,7 +50,16 @@ public class BoundGenerator
     /// </summary>
     public static List<Output> Generate(List<List<Cell>> rows, int beginIdx, int count)
     {
+        // New labels follow the highest label already given, so a later call that links to earlier
+        // rows never reuses one of their labels.
         int meshCounter = 0;
+        foreach (List<Cell> row in rows)
+        {
+            foreach (Cell cell in row)
+            {
+                meshCounter = Mathf.Max(meshCounter, cell.mesh);
+            }
+        }
         Dictionary<int, List<Cell>> idxMapBegin = new Dictionary<int, List<Cell>>();
         Dictionary<int, List<Cell>> idxMapEnd = new Dictionary<int, List<Cell>>();
         Dictionary<int, List<Cell>> idxMapAll = new Dictionary<int, List<Cell>>();

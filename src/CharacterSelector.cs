@@ -285,7 +285,7 @@ public class CharacterSelector : MonoBehaviour
 	
 	public Character ActiveCharacter
 	{
-		get { return characters[selected];}
+		get { return characters[ActiveIndexFromID(Settings.GetActiveCharacter())];}
 	}
 
     // =============

@@ -58,10 +58,16 @@ public class Edger
         Vector3 dir0 = (v0 - v1).normalized;
         Vector3 dir2 = (v2 - v1).normalized;
         // Scaling the bisector by width / aH puts the point width away from both edges. At a right
-        // angle v = (1,0,1) in edge units and aH = 1. Collinear points make v and aH zero.
+        // angle v = (1,0,1) in edge units and aH = 1. Collinear points make v and aH zero, so the
+        // point is then put square to the line, on the left of the direction of travel.
         Vector3 v = dir0 + dir2;
         Vector3 v3 = v1 + Vector3.Dot(v, dir2) * dir2;
         float aH = Vector3.Distance(v3, v1 + v);
+        if (aH < 0.0001f)
+        {
+            v = Vector3.Cross(dir2, Vector3.up);
+            aH = 1f;
+        }
         
         Vector3 a = v1 + width / aH * v;
         

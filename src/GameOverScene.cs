@@ -64,11 +64,13 @@ public class GameOverScene : MonoBehaviour {
 			yield return null;
 		}
 		// rotation.y is a quaternion component, not degrees. At 90 degrees it is about 0.707, so
-		// the first turn is about -9.3 degrees, repeating until y reaches 0.
+		// the first turn is about -9.3 degrees, repeating until y passes 0; the last turn
+		// overshoots, so the button is then set flat.
 		while (btnBottom.transform.rotation.y > 0) {
 			btnBottom.transform.RotateAround(btnBottom.transform.position, Vector3.up, btnBottom.transform.rotation.y - 10);
 			yield return null;
 		}
+		btnBottom.transform.rotation = Quaternion.identity;
 		yield return null;
 	}
 

@@ -92,11 +92,12 @@ public class HomeScene : MonoBehaviour {
 
 		btnPlay.SetActive (true);
 		// Same quaternion test as btnBottom below. About 9.3 degrees back per frame until y
-		// reaches 0.
+		// passes 0, then set flat, as the last turn overshoots.
 		while (btnPlay.transform.rotation.y > 0) {
 			btnPlay.transform.RotateAround(btnPlay.transform.position, Vector3.up, btnPlay.transform.rotation.y - 10);
 			yield return null;
 		}
+		btnPlay.transform.rotation = Quaternion.identity;
 			
 		// Compared against btnPlay's local rect edge, not its anchored position.
 		while (GetRectTransform (logo).anchoredPosition.x > GetRectTransform(btnPlay).rect.xMax) {
@@ -109,6 +110,7 @@ public class HomeScene : MonoBehaviour {
 			btnBottom.transform.RotateAround(btnBottom.transform.position, Vector3.up, btnBottom.transform.rotation.y - 10);
 			yield return null;
 		}
+		btnBottom.transform.rotation = Quaternion.identity;
 		yield return null;
 	}
 

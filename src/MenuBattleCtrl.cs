@@ -108,6 +108,10 @@ public class MenuBattleCtrl : MonoBehaviour
 			Vector3 localScale = Vector3.one * 190 / coinText.preferredWidth;
 			coinTextContainer.GetComponent<RectTransform>().localScale = localScale;
 		}
+		else
+		{
+			coinTextContainer.GetComponent<RectTransform>().localScale = Vector3.one;
+		}
 	}
 
 	public void AnimateHide ()

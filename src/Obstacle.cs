@@ -167,7 +167,7 @@ public class Obstacle : MonoBehaviour {
 		msh.name = "Block";
 
 		// No filter is added here, so the border object must already carry a MeshFilter.
-		mf = border.GetComponent<MeshFilter>();
+		mf = settings.border.GetComponent<MeshFilter>();
 		
 		if (mf.sharedMesh == null)
 			mf.sharedMesh = new Mesh();
@@ -212,6 +212,7 @@ public class Obstacle : MonoBehaviour {
 		ret.borderWidth = borderWidth;
 		ret.leftBorderWidth = leftBorderWidth;
 		ret.side = this.side;
+		ret.border = border;
 		ret.cullBackFaces = cullBackFaces;
 		ret.viewDirection = viewDirection;
 		

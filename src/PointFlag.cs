@@ -35,8 +35,10 @@ public class PointFlag : MonoBehaviour {
 
 	public void Prepare(PointType type, Vector3 posTarget) {
 		isCollided = false;
-		// Rotation is reset first so the arrow turns below do not stack on a reused object.
+		// Rotation and scale are reset first so the arrow turns and the mask's widening below do
+		// not stay on a reused object.
 		transform.rotation = Quaternion.identity;
+		transform.localScale = Vector3.one;
 		beginPoint = transform.position;
 		beginPoint.y = 0.5f;
 		targetPoint = posTarget; 

@@ -41,8 +41,10 @@ public class PointerEventsController : MonoBehaviour, IPointerEnterHandler, IPoi
 	}
 
 	public void OnPointerClick(PointerEventData eventData) {
+		// A pulse that Update already started for the same release is restarted, not doubled.
 		StopCoroutine ("ButtonClickZoomIn");
 		StopCoroutine ("ButtonClickZoomOut");
+		StopCoroutine ("ButtonClickEnd");
 		StartCoroutine ("ButtonClickEnd");
 	}
 

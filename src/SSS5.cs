@@ -106,7 +106,7 @@ public class MeshGenerator
         topBorderNearFar = nearFar;
         topBorderRightLeft = rightLeft;
         
-        if (nearFar > leftBorderWidth)
+        if (farNear > leftBorderWidth)
         {
             Debug.Log("May result in Unexpected result");
         }

@@ -269,9 +269,9 @@ public class SlotMachineCtrl : MonoBehaviour
 		{
 			animation["Dancing"].speed = 0.8f;
 			Settings.SpendCoin(999, true);
-			// This value is speed multiplied by length. At speed 0.8 it comes out shorter than the
-			// real playback time, which is length divided by speed.
-			float fallTime = animation["Dancing"].speed * animation["Dancing"].length;
+			// The playback time is length divided by speed, so the old-hero dance follows the end
+			// of this one.
+			float fallTime = animation["Dancing"].length / animation["Dancing"].speed;
 			StartCoroutine(StartOldHeroDancing(spinedCharacter, fallTime + 0.2f));
 		}
 		else

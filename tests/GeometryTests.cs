@@ -48,6 +48,19 @@ public class GeometryTests
 	}
 
 	[Fact]
+	public void EdgerInsetsAPointOnAStraightEdgeSquareToIt()
+	{
+		Edger edger = new Edger();
+		edger.Start(new Vector3(0, 0, 0), new Vector3(0.5f, 0, 0), new Vector3(1, 0, 0), 0.1f).Feed(new Vector3(1, 0, 1)).Feed(new Vector3(0.5f, 0, 1)).Feed(new Vector3(0, 0, 1)).Close();
+		Vector3[] edges = edger.Edges;
+
+		Assert.Equal(6, edges.Length);
+		Fresh.Near(new Vector3(0.5f, 0, 0.1f), edges[1]);
+		Fresh.Near(new Vector3(0.9f, 0, 0.9f), edges[3]);
+		Fresh.Near(new Vector3(0.5f, 0, 0.9f), edges[4]);
+	}
+
+	[Fact]
 	public void MeshGeneratorGivesAWallPerEdgeACapAndTheirBorders()
 	{
 		MeshGenerator.Output output = new MeshGenerator()
@@ -123,16 +136,22 @@ public class GeometryTests
 	// Solid cells: row 0 "XX.X", row 1 "X..X": an L of three cells and a column of two.
 	static readonly string[] Grid = { "XX.X", "X..X" };
 
-	[Fact]
-	public void BoundGeneratorOutlinesEachConnectedPieceFromItsNearLeftCorner()
+	static List<List<BoundGenerator.Cell>> BoundCells(string[] grid)
 	{
 		List<List<BoundGenerator.Cell>> rows = new List<List<BoundGenerator.Cell>>();
-		for (int r = 0; r < Grid.Length; r++)
+		for (int r = 0; r < grid.Length; r++)
 		{
 			rows.Add(new List<BoundGenerator.Cell>());
 			for (int c = 0; c < 4; c++)
-				rows[r].Add(new BoundGenerator.Cell { pos = new Vector3(c, 0, r), isSolid = Grid[r][c] == 'X' });
+				rows[r].Add(new BoundGenerator.Cell { pos = new Vector3(c, 0, r), isSolid = grid[r][c] == 'X' });
 		}
+		return rows;
+	}
+
+	[Fact]
+	public void BoundGeneratorOutlinesEachConnectedPieceFromItsNearLeftCorner()
+	{
+		List<List<BoundGenerator.Cell>> rows = BoundCells(Grid);
 
 		List<BoundGenerator.Output> pieces = BoundGenerator.Generate(rows, 0, rows.Count);
 
@@ -141,6 +160,15 @@ public class GeometryTests
 		Assert.Equal(3, pieces[0].cells.Count);
 		AssertOutline(pieces[1].bounds, 0.3f, 2.5f, -0.5f, 3.5f, -0.5f, 3.5f, 1.5f, 2.5f, 1.5f);
 		Assert.Equal(2, pieces[1].cells.Count);
+	}
+
+	[Fact]
+	public void BoundGeneratorKeepsANewPieceApartFromAPieceLabelledByAnEarlierCall()
+	{
+		List<List<BoundGenerator.Cell>> rows = BoundCells(new string[] { "X...", "X..X" });
+		BoundGenerator.Generate(rows, 0, 1);
+
+		Assert.Equal(2, BoundGenerator.Generate(rows, 1, 2).Count);
 	}
 
 	[Fact]

@@ -335,6 +335,8 @@ public class JobTests : Job
 		Assert.True(from < -540);
 		Assert.InRange(Rect("homeTitle1").anchoredPosition.x, -70f, 0f);
 		Assert.True(Clickable("btnPlay"));
+		Fresh.Near(Vector3.forward, GameObject.Find("btnPlay").transform.forward);
+		Fresh.Near(Vector3.forward, GameObject.Find("btnBottom").transform.forward);
 		Run("click btnSoundOn");
 		Assert.True(Clickable("btnSoundOff") && !Clickable("btnSoundOn"));
 		Run("click btnPlay", "wait 0.5");
@@ -351,6 +353,7 @@ public class JobTests : Job
 		Assert.True(from < -400, "the retry button starts off screen at " + from);
 		Assert.Equal(0f, Rect("btnRetry").anchoredPosition.x);
 		Assert.Equal(0f, Rect("btnShop").anchoredPosition.x);
+		Fresh.Near(Vector3.forward, GameObject.Find("btnBottom").transform.forward);
 		Run("click btnRetry", "wait 0.5");
 		Assert.Equal("GameScene", Application.loadedLevelName);
 		Run("scene OldGameOverScene", "click btnHome", "wait 0.5");

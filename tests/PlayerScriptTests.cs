@@ -1,6 +1,6 @@
 // PlayerScript in the game scene: a tap starts the roll, each change of direction scores a point,
 // the step quickens every 10 points, a block breaks the cube, the edge of the board drops it, a
-// spring flag makes it jump.
+// spring flag makes it jump, a flag reused after a mask loses the mask's width.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -110,6 +110,19 @@ public class PlayerScriptTests
 		Assert.Equal(PlayerScript.State.FALL, p.state);
 		Assert.True(p.transform.position.y < 0);
 		Assert.Equal(MenuCtrl.State.GAME_OVER, p.playGame.menuCtrl.GetState());
+	}
+
+	[Fact]
+	public void AFlagReusedAfterAMaskLosesTheMasksWidth()
+	{
+		Driver driver;
+		Fresh.Game(out driver);
+		PointFlag flag = PoolCtrl.Instance.GetObject(EntityType.PointFlag).GetComponent<PointFlag>();
+		flag.Prepare(PointFlag.PointType.MASK, new Vector3(0, 0.5f, 10));
+		Assert.Equal(4.08f, flag.transform.localScale.x, 3);
+
+		flag.Prepare(PointFlag.PointType.HOLE, new Vector3(0, 0.5f, 10));
+		Fresh.Near(Vector3.one, flag.transform.localScale);
 	}
 
 	[Fact]

@@ -25,18 +25,20 @@ public class UtilsActionTests
 	}
 
 	[Theory]
-	[InlineData("MoveTo")]
-	[InlineData("MoveTo3")]
-	public void AMoveLandsOnItsEndAfterItsTime(string kind)
+	[InlineData("MoveTo", 0.5f)]
+	[InlineData("MoveTo3", 0.5f)]
+	[InlineData("MoveTo3Back", 0.5f)]
+	[InlineData("MoveToWard", 0.25f)]
+	public void AMoveLandsOnItsEndAfterItsTime(string kind, float time)
 	{
 		Transform t = Target(Vector3.zero);
-		Vector3 end = kind == "MoveTo3" ? new Vector3(0, 0, 3) : new Vector3(3, 0, 0);
-		BaseAction move = kind == "MoveTo" ? (BaseAction)new MoveTo(t, end, 0.5f, false, Vector3.right) : new MoveTo3(t, end, 0.5f, false);
+		Vector3 end = kind == "MoveTo" ? new Vector3(3, 0, 0) : new Vector3(0, 0, kind == "MoveTo3Back" ? -3 : 3);
+		BaseAction move = kind == "MoveTo" ? new MoveTo(t, end, time, false, Vector3.right) : kind == "MoveToWard" ? new MoveToWard(t, end, time) : (BaseAction)new MoveTo3(t, end, time, false);
 		Run(t, Action.RunAction(move));
 
-		Fresh.Frames(0.25f);
+		Fresh.Frames(time / 2);
 		Assert.True(Vector3.Distance(end, t.position) > 0.5f);
-		Fresh.Frames(0.3f);
+		Fresh.Frames(time / 2 + 0.05f);
 		Fresh.Near(end, t.position);
 		Assert.True(move.IsDone());
 	}
@@ -68,14 +70,16 @@ public class UtilsActionTests
 		Fresh.Near(new Vector3(0, 0.5f, 3), t.position);
 	}
 
-	[Fact]
-	public void AScaleReachesItsSizeAfterItsTime()
+	[Theory]
+	[InlineData(2f)]
+	[InlineData(0.5f)]
+	public void AScaleReachesItsSizeAfterItsTime(float scale)
 	{
 		Transform t = Target(Vector3.zero);
-		Run(t, Action.RunAction(new ScaleTo(t, 2, Vector3.right, 0.5f)));
+		Run(t, Action.RunAction(new ScaleTo(t, scale, Vector3.right, 0.5f)));
 
 		Fresh.Frames(0.6f);
-		Fresh.Near(new Vector3(2, 1, 1), t.localScale, 0.04f);
+		Fresh.Near(new Vector3(scale, 1, 1), t.localScale, 0.04f);
 	}
 
 	[Fact]

@@ -62,9 +62,8 @@ namespace UtilsAction
 					if (elapsed <= time)
 					{
 						target.position += new Vector3(0, 0, speed * Time.deltaTime);
-						// The check assumes forward z motion; a goal behind the start is never
-						// clamped.
-						if (target.position.z > toPosition.z)
+						// Snaps once z passes the goal in the direction of motion, forward or back.
+						if ((target.position.z - toPosition.z) * speed > 0)
 						{
 							target.position = toPosition;
 						}

@@ -28,7 +28,7 @@ namespace UtilsAction
 		public override void Step()
 		{
 
-			if (elapsed < time)
+			if (elapsed <= time)
 			{
 				elapsed += Time.deltaTime;
 
@@ -38,9 +38,7 @@ namespace UtilsAction
 				}
 				else
 				{
-					// speed is used as the step per call, not scaled by deltaTime, so the pace
-					// follows the frame rate.
-					target.position = Vector3.MoveTowards(target.position, toPosition, speed);
+					target.position = Vector3.MoveTowards(target.position, toPosition, speed * Time.deltaTime);
 				}
 			}
 

@@ -25,9 +25,8 @@ namespace UtilsAction
             if (direct.x != 0)
             {
                 this.speed = (scale - target.localScale.x) / time;
-                // Only the x branch forces speed positive, so shrinking along x still adds to the
-                // scale; the y and z branches keep the sign.
-                speed *= speed < 0 ? -1 : 1;
+                // A negative direct.x flips the speed back, so the x scale lands on scale either way.
+                speed *= direct.x < 0 ? -1 : 1;
             }
             else
             {
