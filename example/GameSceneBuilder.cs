@@ -25,6 +25,7 @@ public static class GameSceneBuilder
 		cam.transform.rotation = Quaternion.Euler(45, -35, 0);
 		cam.GetComponent<Camera>().orthographic = true;
 		cam.GetComponent<ColorBackground>().mat = new Material(Shader.Find("Unlit/Color"));
+		cam.GetComponent<ColorBackground>().layer.value = 1 << LayerMask.NameToLayer("Building");
 
 		Buildings buildings = HomeSceneBuilder.NewBuildings(root);
 		Material landMaterial = new Material(Shader.Find("Custom/Land"));

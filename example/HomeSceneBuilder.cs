@@ -26,6 +26,7 @@ public static class HomeSceneBuilder
 		GameObject cam = SceneKit.Node("Main Camera", home.transform, typeof(Camera), typeof(ColorBackground));
 		cam.tag = "MainCamera";
 		cam.GetComponent<ColorBackground>().mat = new Material(Shader.Find("Unlit/Color"));
+		cam.GetComponent<ColorBackground>().layer.value = 1 << LayerMask.NameToLayer("Building");
 		ctrl.buildings = NewBuildings(home.transform);
 
 		GameObject canvas = SceneKit.UI("Canvas", home.transform, 1080, 1920, typeof(Canvas));

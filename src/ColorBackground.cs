@@ -60,7 +60,8 @@ public class ColorBackground : MonoBehaviour {
             // Created only once. The corners are world-space points, and worldPositionStays keeps
             // bg at the world origin it was created at.
             bg = new GameObject(name + " - Color Background", typeof(MeshFilter), typeof(MeshRenderer));
-            bg.layer = LayerMask.NameToLayer("Building");
+            // layer is a mask: the background goes on its layer, or stays on Default when it is empty.
+            bg.layer = layer.value == 0 ? 0 : (int)Mathf.Log(layer.value, 2);
             bg.transform.SetParent(transform, true);
         }
         

@@ -11,6 +11,9 @@ namespace UnityEngine
 			{ "Building", 8 }, { "Character", 9 },
 		};
 
+		/// <summary>One bit for each layer in the mask.</summary>
+		public int value { get; set; }
+
 		/// <summary>The layer's index, -1 for a name the project does not define.</summary>
 		public static int NameToLayer(string layerName) => layerName != null && layers.TryGetValue(layerName, out int i) ? i : -1;
 	}
