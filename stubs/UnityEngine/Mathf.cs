@@ -11,7 +11,8 @@ namespace UnityEngine
 		public static float Sin(float f) => System.MathF.Sin(f);
 		public static float Cos(float f) => System.MathF.Cos(f);
 		public static float Floor(float f) => System.MathF.Floor(f);
-		public static float Log(float f, float p) => System.MathF.Log(f, p);
+		// Worked in double, so a power of p gives its whole exponent (MathF.Log(8192, 2) is 12.999999).
+		public static float Log(float f, float p) => (float)System.Math.Log(f, p);
 		// Halves go to the even number, as in the engine.
 		public static int RoundToInt(float f) => (int)System.MathF.Round(f);
 
