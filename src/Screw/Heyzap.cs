@@ -4,7 +4,7 @@ namespace Screw
 {
 	/// <summary>
 	/// The game's ad layer over the ad network: the banner, an interstitial every
-	/// Ads0.InterstitialFrenquency game overs, and the rewarded video that pays
+	/// Ads.InterstitialFrenquency game overs, and the rewarded video that pays
 	/// Settings.CurrentVideoReward coins.
 	/// </summary>
 	public class Heyzap
@@ -65,7 +65,7 @@ namespace Screw
 		public static void CountAndShowInterstitial()
 		{
 			interstitialCounter++;
-			if (interstitialCounter % Ads0.InterstitialFrenquency == 0)
+			if (interstitialCounter % Ads.InterstitialFrenquency == 0)
 			{
 				AdNetwork.ShowInterstitial();
 			}

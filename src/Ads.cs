@@ -2,7 +2,7 @@ using System;
 using Screw;
 using UnityEngine;
 
-public class Ads0
+public class Ads
 {
 	#region ADMOB
 	public const string ADMOB_BANNER_ID = "";
