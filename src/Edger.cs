@@ -80,9 +80,9 @@ public class Edger
             Vector3 b = edges[edges.Count - 1];
             // Each later point is kept on the same side of the shared edge v0-v1 as the previous
             // one, otherwise it is mirrored through v1.
-            bool equals = Vector3.Dot(Vector3.Cross(v0 - v1, a - v1), Vector3.Cross(v0 - v1, b - v1)) > 0;
+            bool sameSide = Vector3.Dot(Vector3.Cross(v0 - v1, a - v1), Vector3.Cross(v0 - v1, b - v1)) > 0;
             
-            if (equals)
+            if (sameSide)
             {
                 edges.Add(a);
             }

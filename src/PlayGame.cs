@@ -687,7 +687,7 @@ public class PlayGame : MonoBehaviour
 				int newSR = (int)springPointBegin.z;
 				int springLastR = newSR + 3;
 				int springDistance = arrLandRow[newSR][(int)(springPointBegin.x - wallLeft)].SpringDistanceNext;
-				int hole = 0;
+				int nextLineCol = 0;
 				for (int c2 = 0; c2 < 4; c2++)
 				{
 					// Rows newSR and newSR + 2 are filled across all four lanes so a landing on
@@ -702,15 +702,15 @@ public class PlayGame : MonoBehaviour
 					// the first such column left of c, otherwise it keeps the last one found.
 					if (arrLandRow[springLastR + springDistance + 1][c2].type != SquareFlag.SquareType.NONE)
 					{
-						hole = c2;
+						nextLineCol = c2;
 						if (c2 < c)
 						{
 							break;
 						}
 					}
 				}
-				int minC = Mathf.Min(c, hole);
-				int maxC = Mathf.Max(c, hole);
+				int minC = Mathf.Min(c, nextLineCol);
+				int maxC = Mathf.Max(c, nextLineCol);
 				// A track bridge is laid on the landing row between the spring column and the
 				// column that continues.
 				for (int c2 = minC; c2 <= maxC; c2++)
@@ -793,23 +793,23 @@ public class PlayGame : MonoBehaviour
 				// Only the first freeRowCount rows get preset track, which is the player's lane.
 				if (arrLandRow.Count <= Config.freeRowCount)
 				{
-					int rPlayer = (int)(playerScript.transform.position.x - wallLeft);
+					int playerCol = (int)(playerScript.transform.position.x - wallLeft);
 					if (menuCtrl.IsPrepareShowTutor)
 					{
 						int lastTutor = (int)playerScript.transform.position.z + 2;
 						// In the tutorial, track runs straight to two rows past the player's
 						// start. It then turns right across to lane 3 and continues in lane 3.
-						if ((arrLandRow.Count < lastTutor + 2 && c == rPlayer) ||
-							(arrLandRow.Count == lastTutor + 2 && c >= rPlayer) || (
+						if ((arrLandRow.Count < lastTutor + 2 && c == playerCol) ||
+							(arrLandRow.Count == lastTutor + 2 && c >= playerCol) || (
 								arrLandRow.Count >= lastTutor + 2 && c == 3))
 						{
 							sq.type = SquareFlag.SquareType.LINE;
-							if (arrLandRow.Count == lastTutor + 2 && c > rPlayer)
+							if (arrLandRow.Count == lastTutor + 2 && c > playerCol)
 							{
 								sq.direct = SquareFlag.Direct.RIGHT;
 							}
 						}
-					} else if (c == rPlayer)
+					} else if (c == playerCol)
 					{
 						sq.type = SquareFlag.SquareType.LINE;
 					}

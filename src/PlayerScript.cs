@@ -476,9 +476,9 @@ public class PlayerScript : MonoBehaviour {
 	/// Returns 1 or -1 for nearly same or opposite directions, and 0 otherwise.
 	/// </summary>
 	int Parallel(Vector3 a, Vector3 b) {
-		float angle = Vector3.Dot(a, b);
-		if (Mathf.Abs(angle) > PRECISION) {
-			return angle < 0 ? -1 : 1;
+		float dot = Vector3.Dot(a, b);
+		if (Mathf.Abs(dot) > PRECISION) {
+			return dot < 0 ? -1 : 1;
 		}
 		return 0;
 	}

@@ -127,12 +127,12 @@ public class SlotMachineCtrl : MonoBehaviour
 	/// </summary>
 	float EaseRotateFunc (float t)
 	{
-		float a = rotateEaseP;
-		float b = rotateEaseA;
-		if (t < a)
-			return Mathf.Sin(Mathf.PI / 2 * t / a) * b;
+		float p = rotateEaseP;
+		float a = rotateEaseA;
+		if (t < p)
+			return Mathf.Sin(Mathf.PI / 2 * t / p) * a;
 		else
-			return b + (1 - b) * 0.5f * (1 + Mathf.Sin((t - a) / (1 - a) * Mathf.PI - Mathf.PI / 2));
+			return a + (1 - a) * 0.5f * (1 + Mathf.Sin((t - p) / (1 - p) * Mathf.PI - Mathf.PI / 2));
 	}
 
 	IEnumerator StartPress ()
@@ -271,8 +271,8 @@ public class SlotMachineCtrl : MonoBehaviour
 			Settings.SpendCoin(999, true);
 			// The playback time is length divided by speed, so the old-hero dance follows the end
 			// of this one.
-			float fallTime = animation["Dancing"].length / animation["Dancing"].speed;
-			StartCoroutine(StartOldHeroDancing(spinedCharacter, fallTime + 0.2f));
+			float danceDuration = animation["Dancing"].length / animation["Dancing"].speed;
+			StartCoroutine(StartOldHeroDancing(spinedCharacter, danceDuration + 0.2f));
 		}
 		else
 		{
@@ -381,7 +381,7 @@ public class SlotMachineCtrl : MonoBehaviour
 	{
 		GameSound.PlaySoundEffect(AudioCtrl.Instance.machineSpin);
 
-		float preAlphaCounter = 0;
+		float preAngleCounter = 0;
 		float soundCounter = 0;
 
 		float t = 0;
@@ -396,8 +396,8 @@ public class SlotMachineCtrl : MonoBehaviour
 			// The rotation is applied as a change from the previous frame, so the total turned
 			// adds up to the eased target angle.
 			float angleCounter = Mathf.Min(deltaAngle * EaseRotateFunc(t / duration), deltaAngle);
-			float da = angleCounter - preAlphaCounter;
-			preAlphaCounter = angleCounter;
+			float da = angleCounter - preAngleCounter;
+			preAngleCounter = angleCounter;
 
 			slotObj.transform.RotateAround(slotObj.transform.position, axis, da);
 

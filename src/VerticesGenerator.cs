@@ -65,13 +65,12 @@ public class VerticesGenerator {
 
 		List<List<Vector3>> ver = new List<List<Vector3>> ();
 		foreach (KeyValuePair<int, List<Cell>> kv in endPos) {
-			List<Cell> vstarts = kv.Value;
-			// vstarts holds the run-end cells and vends the run-start cells. The ends get dx 1,
-			// the right edge of the cell. The starts are appended in reverse so the outline goes
-			// down the right side and back up the left.
-			List<Cell> vends = startPos [kv.Key];
-			List<Vector3> v1 = Convert (vstarts, 1 * SS);
-			List<Vector3> v2 = Convert (vends, 0 * SS);
+			List<Cell> ends = kv.Value;
+			// The ends get dx 1, the right edge of the cell. The starts are appended in reverse so
+			// the outline goes down the right side and back up the left.
+			List<Cell> starts = startPos [kv.Key];
+			List<Vector3> v1 = Convert (ends, 1 * SS);
+			List<Vector3> v2 = Convert (starts, 0 * SS);
 			for (int j = v2.Count - 1; j >= 0; j--) {
 				v1.Add (v2 [j]);
 			}

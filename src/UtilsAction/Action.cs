@@ -52,18 +52,18 @@ namespace UtilsAction
 		/// When an action finishes, the next one gets its first Step in the same frame, so no idle
 		/// frame falls between them.
 		/// </summary>
-		public static IEnumerator Sequence(params BaseAction [] act1)
+		public static IEnumerator Sequence(params BaseAction [] actions)
 		{
 			int i = 0;
-			while(i < act1.Length)
+			while(i < actions.Length)
 			{
-				BaseAction act = act1[i];
+				BaseAction act = actions[i];
 				while(!act.IsDone())
 				{
 					act.Step();
-					if(act.IsDone() && (i+1) < act1.Length)
+					if(act.IsDone() && (i+1) < actions.Length)
 					{
-						act = act1[i+1];
+						act = actions[i+1];
 						act.Step();
 					}
 					yield return null;
@@ -122,13 +122,13 @@ namespace UtilsAction
 		{
 			float percent = 0;
 			float speed = 1/time;
-			Vector3 deltaAngle = fromAngle;
+			Vector3 currentAngle = fromAngle;
 			
 			while(percent < 1)
 			{
 				percent += speed * Time.deltaTime;
-				deltaAngle = Vector3.Lerp( deltaAngle , toAngle , percent );
-				origin.localEulerAngles = deltaAngle;
+				currentAngle = Vector3.Lerp( currentAngle , toAngle , percent );
+				origin.localEulerAngles = currentAngle;
 				yield return null;
 			}
 		}
