@@ -45,10 +45,10 @@ public class Buildings : MonoBehaviour {
 	/**
 	 * Ha len mot doan
 	 */
-	public void DoUpdate_(float dx) {
+	public void DoUpdate_(float dz) {
 		foreach (Transform t in buildings) {
-			// Subtracting Vector3.back adds dx to z.
-			t.position -= Vector3.back * dx;
+			// Subtracting Vector3.back adds dz to z.
+			t.position -= Vector3.back * dz;
 		}
 		Transform t0 = buildings[0]; 
 		// Only the front building is checked, so at most one is recycled per call. Moving it past
