@@ -179,9 +179,8 @@ public class BlockMeshGenerator : MonoBehaviour {
 		var meshGen = new MeshGenerator();
 		meshGen.Init(bounds, settings.side, settings.height, settings.borderWidth, settings.leftBorderWidth);
 		meshGen.InitExtra(settings.cullBackFaces, settings.viewDirection);
-		var topBorder = settings.topBorderLeftRight;
 		// Argument order differs from the field order: far-near, left-right, near-far, right-left.
-		meshGen.InitExtraTopBorder(settings.topBorderFarNear, topBorder, settings.topBorderNearFar, settings.topBorderRightLeft);
+		meshGen.InitExtraTopBorder(settings.topBorderFarNear, settings.topBorderLeftRight, settings.topBorderNearFar, settings.topBorderRightLeft);
 		meshGen.InitExtraSideBorder(settings.sideBorderLeft, settings.sideBorderTop, settings.sideBorderRight, settings.sideBorderBottom, settings.sideLeftShallowBorder, settings.sideRightShallowBorder);
 
 		var result = meshGen.Generate();

@@ -92,7 +92,7 @@ public class Buildings : MonoBehaviour {
 	 * Add Building Obj in front of camera, height random
 	 */
 	Transform AddBuilding(float z) {
-		GameObject g = (GameObject) Object.Instantiate(building);
+		GameObject g = Object.Instantiate(building);
 		// Obstacle.Generate runs before the instance is parented and placed.
 		g.GetComponent<Obstacle> ().Generate ();
 		g.transform.parent = transform;

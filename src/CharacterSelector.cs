@@ -69,7 +69,7 @@ public class CharacterSelector : MonoBehaviour
 		float nextH = 0;
         for(int n = 0; n < allCharacters.Length; n ++)
         {
-        	GameObject go = (GameObject)Instantiate(allCharacters[n].gameObject, Vector3.zero, Quaternion.Euler(rotation));
+        	GameObject go = Instantiate(allCharacters[n].gameObject, Vector3.zero, Quaternion.Euler(rotation));
 			go.name = allCharacters[n].name;
 			go.transform.parent = this.containers;
 			go.transform.localPosition = new Vector3(nextH, 0, 0);

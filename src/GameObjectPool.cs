@@ -25,7 +25,7 @@ public class GameObjectPool {
 	}
 
 	private void CreateAvaiableObject() {
-		GameObject newObj = GameObject.Instantiate(prefObj, Vector3.zero, prefObj.transform.rotation) as GameObject;
+		GameObject newObj = GameObject.Instantiate(prefObj, Vector3.zero, prefObj.transform.rotation);
 		newObj.SetActive(false);
 		PoolEntityCtrl entityCtrl = newObj.GetComponent<PoolEntityCtrl>();
 		if (entityCtrl == null) {

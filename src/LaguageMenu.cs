@@ -34,7 +34,7 @@ public class LaguageMenu : MonoBehaviour {
 		foreach (var l in langs) {
 			// Copy to a local so each listener captures its own language.
 			var lang = l;
-			var newGo = (GameObject)Instantiate(go);
+			var newGo = Instantiate(go);
 			newGo.name = l.ToString();
 			newGo.transform.SetParent(transform);
 			newGo.GetComponent<Text>().text = l.ToString();

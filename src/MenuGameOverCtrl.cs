@@ -111,7 +111,7 @@ public class MenuGameOverCtrl : MonoBehaviour {
 
 	public void OnTouchTwBtn() {
 		string path;
-		bool ret = ScreenCapture.Save("screenshot.png", out path);
+		ScreenCapture.Save("screenshot.png", out path);
 		Twitter.Tweet(Twitter.ServiceType.Twitter, ShareMessage.Instance.GetShareMessage(score), path, 0.5f, 0);
 	}
 

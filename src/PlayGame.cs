@@ -481,8 +481,7 @@ public class PlayGame : MonoBehaviour
 		{
 			buildings.SetColor(skyLandTopColor);
 		}
-		Camera cam = Camera.main;
-		cam.backgroundColor = skyLandTopColor;
+		Camera.main.backgroundColor = skyLandTopColor;
 
 
 
@@ -2151,7 +2150,6 @@ public class PlayGame : MonoBehaviour
 
 	void OnTutorTapSuccess(EventManager.EventParams eventParams)
 	{
-		bool isTapRight = ((TutorTapEventParams) eventParams).isTapRight;
 		// A successful tutorial tap turns the runner as a normal in-game tap would.
 		OnTouchWithTrust ();
 	}

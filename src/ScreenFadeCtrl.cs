@@ -59,8 +59,7 @@ public class ScreenFadeCtrl : MonoBehaviour
 			Color c = bg.color;
 			// E.g. duration 0.5 s at 0.02 s per frame changes alpha by 0.04, about 25 frames per
 			// direction.
-			float alpha = dir * Time.unscaledDeltaTime / duration;
-			c.a += alpha;
+			c.a += dir * Time.unscaledDeltaTime / duration;
 
 			// Kiểm tra điều kiện thoát
 			if (c.a > 1 && dir > 0) {

@@ -108,7 +108,6 @@ public class SlotMachineCtrl : MonoBehaviour
 	{
 		if (spinedCharacterNode != null)
 		{
-			Vector3 localPos = spinedCharacterNode.transform.localPosition;
 			Vector3 toPos = spinedCharacterNode.transform.TransformPoint(0, 0, 2);
 			GameUtil.MoveGO(this, spinedCharacterNode, 0.2f, toPos, 0);
 		}
@@ -246,7 +245,7 @@ public class SlotMachineCtrl : MonoBehaviour
 		// Config dancing character
 		spinedCharacterNode = new GameObject();
 		spinedCharacterNode.transform.SetParent(spinedCharacterContainer.transform, false);
-		GameObject spinedCharacter = Instantiate(prefCharacter, Vector3.zero, Quaternion.identity) as GameObject;
+		GameObject spinedCharacter = Instantiate(prefCharacter, Vector3.zero, Quaternion.identity);
 		spinedCharacter.transform.SetParent(spinedCharacterNode.transform, false);
 		spinedCharacter.transform.localPosition = new Vector3(0, 0.3535f, 0);
 		spinedCharacter.transform.localScale = new Vector3(1, 1, 1);
