@@ -99,7 +99,7 @@ public class MenuGameOverCtrl : MonoBehaviour {
 		coinToGoBtn.SetActive(!haveEnoughCoin);
 		if (!haveEnoughCoin) {
 			// Coins still needed to reach 999, e.g. 999 - 400 shows 599.
-			coinToGoText.text = (999 - Settings.GetCoin()) + "";
+			coinToGoText.text = (HippoSource.UnlockCost - Settings.GetCoin()) + "";
 		}
 
 		GetComponent<MenuGameOverLocalizeCtrl>().Refresh();

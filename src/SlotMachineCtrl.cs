@@ -137,7 +137,7 @@ public class SlotMachineCtrl : MonoBehaviour
 	IEnumerator StartPress ()
 	{
 		// Trigger event SPIN_START
-		StartSpinCharacterEventParams startSpinEventParam = new StartSpinCharacterEventParams(999, Settings.GetCoin() - 999);
+		StartSpinCharacterEventParams startSpinEventParam = new StartSpinCharacterEventParams(HippoSource.UnlockCost, Settings.GetCoin() - HippoSource.UnlockCost);
 		EventManager.TriggerEvent("SPIN_START", startSpinEventParam);
 
 		GameUtil.SmoothShakeGO(this, machineObj, 0.015f, 0.04f, 0.3f);
@@ -267,7 +267,7 @@ public class SlotMachineCtrl : MonoBehaviour
 		if (isSpinedHeroUnlocked == true)
 		{
 			animation["Dancing"].speed = 0.8f;
-			Settings.SpendCoin(999, true);
+			Settings.SpendCoin(HippoSource.UnlockCost, true);
 			// The playback time is length divided by speed, so the old-hero dance follows the end
 			// of this one.
 			float danceDuration = animation["Dancing"].length / animation["Dancing"].speed;
