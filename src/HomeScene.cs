@@ -2,7 +2,8 @@ using UnityEngine;
 using System.Collections;
 
 /// <summary>
-/// Lays out and animates the home menu. Every element starts off-screen or edge-on.
+/// Lays out and animates the home menu. The titles and the logo start off-screen, Play and the
+/// bottom button edge-on.
 /// </summary>
 public class HomeScene : MonoBehaviour {
 

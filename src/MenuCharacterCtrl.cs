@@ -101,8 +101,8 @@ public class MenuCharacterCtrl : MonoBehaviour {
     public void OnLikeButtonClicked()
     {
         Utils.OpenFacebook("000000000000000", "mellalin");
-        // The character is granted once the page opens, then its selector entry is refreshed and
-        // un-grayed.
+        // The character is granted as soon as the page is asked for, then its selector entry is
+        // refreshed and un-grayed.
         Settings.GiveCharacter(SelectedCharacter);
         characterSelector.GetComponent<CharacterSelector>().UpdateSelected(SelectedCharacter, false);
         characterSelector.GetComponent<CharacterSelector>().Ungrayscale(SelectedCharacter.gameObject);

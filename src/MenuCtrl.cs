@@ -139,7 +139,7 @@ public class MenuCtrl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// For public call from PlayerCtrl when the player died.
+	/// For public call from PlayGame when the player died.
 	/// </summary>
 	public void OnGameOver(int scoreValue, int battleCoinValue) {
 		// State is set first so Escape handling switches to game-over behaviour right away, before

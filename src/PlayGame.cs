@@ -865,7 +865,7 @@ public class PlayGame : MonoBehaviour
 
 	private void ShowObject()
 	{
-		// The last 6 rows are kept back from display because later passes may still change them.
+		// The last 7 rows are kept back from display because later passes may still change them.
 		int end = arrLandRow.Count - 6 - 1;
 		SetPointFlag(lastShowIdx);
 		enemiesGeneratorCtrl.AddEnemies(arrLandRow, lastShowIdx, end);
