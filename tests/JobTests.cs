@@ -1,4 +1,4 @@
-// One test for each job of jobs.md, driven through the scenes as the start builds them.
+// One test for each job the game offers, driven through the scenes as the start builds them.
 using System;
 using System.Collections.Generic;
 using System.IO;
